@@ -1,0 +1,11 @@
+namespace BridaTec
+{
+    public enum EnumMeasurement
+    {
+        /// <summary>
+        /// METRIC is 0, so it is the default measurement system.
+        /// </summary>
+        METRIC,
+        IMPERIAL
+    }
+}
