@@ -581,8 +581,6 @@ namespace BridaTec
             {
                 StatServer.Finish(perfHolder);
             }
-
-            StatServer.Finish(perfHolder);
         }
     }
 }
