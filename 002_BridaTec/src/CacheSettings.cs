@@ -68,11 +68,10 @@ namespace BridaTec
             lock (listSettings)
             {
                 listSettings.TryGetValue(parSetting, out strValue);
-                // Only "true", in any case, turns the setting on; any other text keeps the default
-                // value.
+                // Only "true", in any case, turns the setting on; any other text turns it off, and
+                // a missing or empty value keeps the default value.
                 if (!string.IsNullOrEmpty(strValue))
-                    if (strValue.Equals("true", StringComparison.CurrentCultureIgnoreCase))
-                        bValue = true;
+                    bValue = strValue.Equals("true", StringComparison.CurrentCultureIgnoreCase);
             }
             StatServer.Finish(oPerfHolder);
             return bValue;
