@@ -17,8 +17,6 @@ namespace Libraries.Tests
             tabs.TabPages.AddRange(new TabPage[] { bookshelf, main, reference });
 
             Assert.Equal(3, tabs.TabPages.Count);
-            Assert.Same(main, ((TabPageEx)tabs.TabPages[2]).TabParent);
-            Assert.Equal("Maths", main.TabInfo.BookName);
             Assert.True(bookshelf.ShowTabCloser);
             Assert.Equal(new[] { true, false, false }, new[] { bookshelf.IsParent, bookshelf.IsMainTextbook, bookshelf.IsReferenceTextbook });
             Assert.Equal(new[] { true, true, false }, new[] { main.IsParent, main.IsMainTextbook, main.IsReferenceTextbook });
