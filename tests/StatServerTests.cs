@@ -19,7 +19,7 @@ namespace Libraries.Tests
             Assert.True(StatServer.GetMaintenanceMode());
 
             var first = StatServer.Start(EnumStat.StatServer_StatServerTask);
-            Assert.True(Holder(EnumStat.StatServer_StatServerTask) == null);
+            Assert.Null(Holder(EnumStat.StatServer_StatServerTask));
             Thread.Sleep(60);
             StatServer.Finish(first);
             var second = StatServer.Start(EnumStat.StatServer_StatServerTask);
