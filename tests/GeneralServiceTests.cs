@@ -22,7 +22,7 @@ namespace Libraries.Tests
             Assert.Null(settings.GetSetting("Missing"));
             Assert.True(settings.SettingEnabled("Enabled"));
             Assert.Equal(42, settings.GetSettingInt64("Answer"));
-            Assert.Equal("http", settings.GetSetting("Url"));
+            Assert.Equal("http://host", settings.GetSetting("Url"));
             Assert.Equal(
                 new[] { "IntervalInMsProcessLoggersTask", "WaitInMsAfterSettingFileSaved", "Answer", "NotANumber", "Enabled", "QuietLog", "Url" },
                 settings.GetListSettings().Keys.Take(7));

@@ -53,7 +53,7 @@ namespace Libraries.Tests
 
                 Assert.Equal("red", settings.GetSetting("Colour"));
                 Assert.Equal("default", settings.GetSetting("Empty", "default"));
-                Assert.Equal("http", settings.GetSetting("Url"));
+                Assert.Equal("http://host", settings.GetSetting("Url"));
                 Assert.Equal(2, formEvents.Messages.Count);
                 Assert.All(formEvents.Messages, m => Assert.StartsWith("Error in Setting.AddSetting(), error: ", m));
             }

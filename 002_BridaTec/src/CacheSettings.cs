@@ -55,7 +55,9 @@ namespace BridaTec
         public string GetSetting(string parSettingName)
         {
             PerfHolder oPerfHolder = StatServer.Start(EnumStat.CacheSettings_GetSetting);
-            GetListSettings().TryGetValue(parSettingName, out string strSettingValue);   
+            string strSettingValue;
+            lock (listSettings)
+                GetListSettings().TryGetValue(parSettingName, out strSettingValue);
             StatServer.Finish(oPerfHolder);
             return strSettingValue;
         }
@@ -184,9 +186,9 @@ namespace BridaTec
                     listSettings.Clear();
                     foreach (string _Line in GetListValidEntries(strSettingsFilename, ":"))
                     {
-                        string[] splitted = _Line.Split(':');
-                        // Same format as Settings: text after a second ':' is dropped, and a
-                        // duplicate key throws and ends the reload.
+                        string[] splitted = _Line.Split(new char[] { ':' }, 2);
+                        // Same format as Settings: the value is everything after the first ':',
+                        // and a duplicate key throws and ends the reload.
                         listSettings.Add(splitted[0], splitted[1]);
                     }
                 }

@@ -99,15 +99,15 @@ namespace BridaTec
         }
 
         /// <summary>
-        /// Splits on every ':', so a value that contains ':' keeps only the text before its second
-        /// colon; duplicate keys or lines with no colon are reported and skipped.
+        /// Splits on the first ':', so a value may itself contain ':'; duplicate keys or lines with
+        /// no colon are reported and skipped.
         /// </summary>
         private void AddSetting(string parLine)
         {
             string[] strLines;
             try
             {
-                strLines = parLine.Split(':');
+                strLines = parLine.Split(new char[] { ':' }, 2);
                 ListSettings.Add(strLines[0], strLines[1]);
             }catch (Exception e) {FormEvents.HandleMessage($"Error in Setting.AddSetting(), error: {e.Message}");}
         }
