@@ -305,7 +305,8 @@ namespace BridaTec
             }
             catch (Exception e)
             {
-                LogException(this, perfHolder, e);
+                // Not logged through LogException, which writes through here again.
+                Utils.HideError("Hiding error on error in Log, error: " + e.Message);
             }
             finally
             {
@@ -500,7 +501,7 @@ namespace BridaTec
             if (fileLogger == null)
             {
                 fileLogger = new FileLogger(parName, this);
-                ListLoggers.TryAdd(parName, fileLogger);
+                fileLogger = ListLoggers.GetOrAdd(parName, fileLogger);
             }
 
             fileLogger.LogText(parText);
