@@ -50,6 +50,12 @@ namespace Libraries.Tests
 
             var v6 = IPNetworkAddress.Parse("2001:db8::1/64");
             Assert.Equal(IP("2001:db8::"), v6.Network);
+            var v6Single = IPNetworkAddress.Parse("2001:db8::1/128").ToAddressRange();
+            Assert.Equal(IP("2001:db8::1"), v6Single.MinAddress);
+            Assert.Equal(IP("2001:db8::1"), v6Single.MaxAddress);
+            var v6Pair = IPNetworkAddress.Parse("2001:db8::1/127").ToAddressRange();
+            Assert.Equal(IP("2001:db8::"), v6Pair.MinAddress);
+            Assert.Equal(IP("2001:db8::1"), v6Pair.MaxAddress);
 
             Assert.Throws<ArgumentException>(() => IPNetworkAddress.Parse("10.0.0.0/33"));
             Assert.Throws<ArgumentException>(() => IPNetworkAddress.Parse("10.0.0.0/8/8"));

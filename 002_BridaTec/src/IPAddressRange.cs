@@ -105,7 +105,8 @@ namespace BridaTec
             var min = IPAddress.Parse(parts[0]);
             var max = IPAddress.Parse(parts[1]);
 
-            if (Compare(min, max) > 0)
+            // Ends of different families are left to the constructor's family check.
+            if (min.AddressFamily == max.AddressFamily && Compare(min, max) > 0)
             {
                 throw new ArgumentException("range");
             }

@@ -51,15 +51,15 @@ namespace BridaTec
         {
             get
             {
-                if (Mask.Equals(IPAddress.Broadcast))
+                // A full mask (/32 on IPv4, /128 on IPv6) holds the address alone.
+                if (Mask.GetAddressBytes().All(b => b == 255))
                 {
                     return Address;
                 }
 
-                // A mask ending in 254 (a /31 on IPv4) holds two addresses, and both are returned
-                // as usable.
-                if ((Mask.AddressFamily == AddressFamily.InterNetwork) &&
-                    (Mask.GetAddressBytes().Last() == 254))
+                // A mask ending in 254 (a /31 on IPv4, a /127 on IPv6) holds two addresses, and
+                // both are returned as usable.
+                if (Mask.GetAddressBytes().Last() == 254)
                 {
                     return Broadcast;
                 }
@@ -78,13 +78,12 @@ namespace BridaTec
         {
             get
             {
-                if (Mask.Equals(IPAddress.Broadcast))
+                if (Mask.GetAddressBytes().All(b => b == 255))
                 {
                     return Address;
                 }
 
-                if ((Mask.AddressFamily == AddressFamily.InterNetwork) &&
-                    (Mask.GetAddressBytes().Last() == 254))
+                if (Mask.GetAddressBytes().Last() == 254)
                 {
                     return Network;
                 }
