@@ -9,8 +9,8 @@ namespace BridaTec
         private static ulong LoadTime;
 
         /// <summary>
-        /// Runs only once; LoadTime ends up holding the start-up time in ms, and if it is 0 a later
-        /// call runs the start-up again.
+        /// Runs only once; LoadTime ends up holding the start-up time in ms, at least 1, so a later
+        /// call finds it set.
         /// </summary>
         public static void Start(string parApp_DataFolder)
         {
@@ -20,7 +20,7 @@ namespace BridaTec
                 PerfHolder oPerfHolder = StatServer.Start(EnumStat.CacheServer_Start);
                 Settings.Start(parApp_DataFolder);
                 StatServer.Finish(oPerfHolder);
-                LoadTime = StatServer.GetTickCount64() - LoadTime;
+                LoadTime = System.Math.Max(1, StatServer.GetTickCount64() - LoadTime);
             }
         }
 

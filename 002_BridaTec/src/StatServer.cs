@@ -136,7 +136,8 @@ namespace BridaTec
         public static void ClearStats()
         {
             foreach (EnumStat aEnumStat in Enum.GetValues(typeof(EnumStat)))
-                ListStatHolders[(int)aEnumStat].ClearStats();
+                lock (ListStatHolders[(int)aEnumStat])
+                    ListStatHolders[(int)aEnumStat].ClearStats();
         }
 
         public static void Stop()
