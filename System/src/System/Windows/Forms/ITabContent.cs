@@ -1,7 +1,5 @@
 namespace System.Windows.Forms
 {
-	using System.Windows.Forms;
-
 	public interface ITabContent
     {
         /// <summary>

@@ -1,5 +1,3 @@
-using System.Windows.Forms;
-
 namespace System.Windows.Forms
 {
     public class TabPageEx : TabPage
@@ -14,7 +12,7 @@ namespace System.Windows.Forms
         {
             get
             {
-                return TabParent == null ? true : false;
+                return TabParent == null;
             }
         }
         public TabPageEx TabParent { get; set; }
