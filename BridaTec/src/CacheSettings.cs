@@ -26,7 +26,7 @@ namespace BridaTec
             if (!String.IsNullOrEmpty(parApp_DataFolder))
             {
                 monitoredFolder = parApp_DataFolder;
-                strSettingsFilename = Path.Combine(monitoredFolder, "Settings.txt");
+                strSettingsFilename = Path.Combine(monitoredFolder, Constants.SettingFileName);
                 SetupSettings();
                 SetupFolderWatcher();
             }
@@ -167,7 +167,7 @@ namespace BridaTec
             PerfHolder oPerfHolder = StatServer.Start(EnumStat.CacheSettings_ProcessFile);
             // Waits before reading, so the writer can finish saving first; the wait runs on the
             // watcher's thread for every event, including events for other files.
-            Utils.Sleep("WaitInMsAfterSettingFileSaved", 1000);
+            Utils.Sleep("WaitInMsAfterSettingFileSaved", Constants.DefaultWaitInMsAfterSettingFileSaved);
 
             if (parFileName.Equals(strSettingsFilename, StringComparison.CurrentCultureIgnoreCase))
                 SetupSettings();

@@ -163,7 +163,7 @@ namespace BridaTec
         {
             var perfHolder = StatServer.Start(EnumStat.Logging_GetDetailInfoException);
 
-            var errorMessage = $"{DateTime.UtcNow.ToString("dd/MM/yyyy HH:mm:ss")} " +
+            var errorMessage = $"{DateTime.UtcNow.ToString(Const.DateTimeFormatForLogging)} " +
                                $"Method: {parPerfHolder}, " +
                                $"Server: {GetServer()}, " +
                                $"ClassName: {GetClassName(parObject)}, " +
@@ -282,7 +282,7 @@ namespace BridaTec
                     {
                         // Entry layout: "<UTC yyyyMMdd_HHmmss_fff> <process> <assembly version>
                         // <text>".
-                        parText = $"{DateTime.UtcNow.ToString("yyyyMMdd_HHmmss_fff")}" +
+                        parText = $"{DateTime.UtcNow.ToString(Const.DateTimeFormatInTimeSortable)}" +
                                   $" {GetProcessName()}" + $" {GetVersionAssembly()} " +
                                   $"{parText}";
 
@@ -516,7 +516,7 @@ namespace BridaTec
         private void ProcessLoggersTask()
         {
             // The first flush happens only after one full interval.
-            Utils.Sleep("IntervalInMsProcessLoggersTask", 60000);
+            Utils.Sleep("IntervalInMsProcessLoggersTask", Constants.DefaultIntervalInMsProcessLoggersTask);
 
             while (Running)
             {
@@ -536,7 +536,7 @@ namespace BridaTec
                         StatServer.Finish(perfHolder);
 
                         // Sleeps in finally, so the interval is kept after a failed flush too.
-                        Utils.Sleep("IntervalInMsProcessLoggersTask", 60000);
+                        Utils.Sleep("IntervalInMsProcessLoggersTask", Constants.DefaultIntervalInMsProcessLoggersTask);
                     }
                 }
                 catch (Exception e)
@@ -548,7 +548,7 @@ namespace BridaTec
                         File.AppendAllText(
                             @"C:\Temp\EXCEPTION_PROCESSLOGGERSTASK.TXT",
                             DateTime.UtcNow
-                                .ToString("dd/MM/yyyy HH:mm:ss") +
+                                .ToString(Const.DateTimeFormatForLogging) +
                             " Exception ProcessLoggersTask, error:" + e.Message +
                             Environment.NewLine);
                     }

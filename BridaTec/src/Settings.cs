@@ -90,7 +90,7 @@ namespace BridaTec
                     StringBuilder sb = new StringBuilder();
                     foreach (KeyValuePair<string, string> kvp in ListSettings)
                     {
-                        sb.AppendLine(string.Format("{0}:{1}", kvp.Key, kvp.Value));
+                        sb.AppendLine(string.Format(Constants.SettingFormat, kvp.Key, kvp.Value));
                     }
 
                     File.WriteAllText(GetWelrivikSettingFileName(), sb.ToString());
@@ -114,13 +114,13 @@ namespace BridaTec
 
         private string GetWelrivikSettingFileName()
         {
-            return Path.Combine(GetWelrivikSettingFolder(), "Settings.txt");
+            return Path.Combine(GetWelrivikSettingFolder(), Constants.SettingFileName);
         }
 
         private string GetWelrivikSettingFolder()
         {
             string appData = System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData);
-            appData = Path.Combine(appData, "Welrivik", SettingsFileName);
+            appData = Path.Combine(appData, Constants.SettingWelrivikFolderName, SettingsFileName);
             // Creates the folder when it does not exist, so every path lookup can also create
             // directories.
             Directory.CreateDirectory(appData);

@@ -49,7 +49,7 @@ namespace BridaTec
                     FormEvents.HandleMessage(EnumLogLevel.info, "Version check skipped, because BypassVersionCheck.txt exists");
                     return;
                 }
-                if (FormEvents.Settings.GetSetting("BypassVersionCheck", "false").Equals("true"))
+                if (FormEvents.Settings.GetSetting(Constants.SettingBypassVersionCheck, Constants.SettingFalse).Equals(Constants.SettingTrue))
                 {
                     FormEvents.HandleMessage(EnumLogLevel.info, "Version check skipped, because setting BypassVersionCheck.txt is true");
                     return;
