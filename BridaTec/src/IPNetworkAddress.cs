@@ -220,7 +220,7 @@ namespace BridaTec
 
                         if (maskbitcount%8 > 0)
                         {
-                            var j = (byte)(255 << ((8 - (maskbitcount%8)) & 31));
+                            var j = (byte)(255 << (8 - (maskbitcount%8)));
                             mask.Add(j);
                         }
 

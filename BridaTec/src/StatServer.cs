@@ -204,8 +204,7 @@ namespace BridaTec
         /// </summary>
         public static List<StatHolder> GetStats()
         {
-            return ListStatHolders.Where(w => w.Count > 0
-                ).OfType<StatHolder>().ToList();
+            return ListStatHolders.Where(w => w.Count > 0).ToList();
         }
 
         private static void TurnMaintenanceModeOff()

@@ -26,8 +26,7 @@ namespace BridaTec
 
             Assembly = Assembly.GetExecutingAssembly();
             CurrentVersion = Assembly.GetName().Version;
-            var task = new Task(new Action(CheckVersionTask));
-            task.Start();
+            new Task(CheckVersionTask).Start();
         }
 
         public Version GetVersion()
