@@ -184,9 +184,9 @@ namespace BridaTec
                     // Cleared first, so a failed reload leaves only the entries added before the
                     // error.
                     listSettings.Clear();
-                    foreach (string _Line in GetListValidEntries(strSettingsFilename, ":"))
+                    foreach (string strLine in GetListValidEntries(strSettingsFilename, ":"))
                     {
-                        string[] splitted = _Line.Split(new char[] { ':' }, 2);
+                        string[] splitted = strLine.Split(new char[] { ':' }, 2);
                         // Same format as Settings: the value is everything after the first ':',
                         // and a duplicate key throws and ends the reload.
                         listSettings.Add(splitted[0], splitted[1]);

@@ -106,11 +106,11 @@ namespace BridaTec
         {
             var perfHolder = StatServer.Start(EnumStat.LogWriter_LogException);
 
-            var parText = LogException(
+            var text = LogException(
                 parObject, GetEnumStat(parPerfHolder), parException, parAdditionalText);
 
             StatServer.Finish(perfHolder);
-            return parText;
+            return text;
         }
 
         /// <summary>
@@ -121,11 +121,11 @@ namespace BridaTec
         {
             var perfHolder = StatServer.Start(EnumStat.LogWriter_LogConnectionException);
 
-            var parText = LogException(
+            var text = LogException(
                 parObject, GetEnumStat(parPerfHolder), parException, parAdditionalText);
 
             StatServer.Finish(perfHolder);
-            return parText;
+            return text;
         }
 
         private string LogException(object parObject, EnumStat parEnumStat,
@@ -134,13 +134,13 @@ namespace BridaTec
             var perfHolder = StatServer.Start(EnumStat.LogWriter_LogException);
 
             // Returned unchanged if GetExceptionInformation throws.
-            var parText = "NA";
+            var text = "NA";
             try
             {
-                parText = GetExceptionInformation(parEnumStat, parException,
+                text = GetExceptionInformation(parEnumStat, parException,
                     parAdditionalText);
 
-                LogTextPriv(parObject, parEnumStat, parText, "Exception");
+                LogTextPriv(parObject, parEnumStat, text, "Exception");
             }
             catch (Exception e2)
             {
@@ -151,7 +151,7 @@ namespace BridaTec
             }
 
             StatServer.Finish(perfHolder);
-            return parText;
+            return text;
         }
 
         /// <summary>
@@ -356,11 +356,11 @@ namespace BridaTec
         /// </summary>
         private string GetExceptionMessage(Exception parException)
         {
-            string parText;
+            string text;
 
             try
             {
-                parText = parException.Message;
+                text = parException.Message;
                 if (parException.InnerException != null &&
                     !string.IsNullOrEmpty(parException.InnerException.Message))
                 {
@@ -368,22 +368,22 @@ namespace BridaTec
                         !string.IsNullOrEmpty(
                             parException.InnerException.InnerException.Message))
                     {
-                        parText += ", InnerException: " +
-                                   parException.InnerException.InnerException.Message;
+                        text += ", InnerException: " +
+                                parException.InnerException.InnerException.Message;
                     }
                     else
                     {
-                        parText += ", InnerException: " +
-                                   parException.InnerException.Message;
+                        text += ", InnerException: " +
+                                parException.InnerException.Message;
                     }
                 }
             }
             catch (Exception e2)
             {
-                parText = "EXCEPTION GetExceptionMessage, error: " + e2.Message;
+                text = "EXCEPTION GetExceptionMessage, error: " + e2.Message;
             }
 
-            return parText;
+            return text;
         }
 
         private string GetTypeofException(Exception parException)

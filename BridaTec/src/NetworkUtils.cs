@@ -136,11 +136,11 @@ namespace BridaTec
             if (ipAdressBytes.Length != subnetMaskBytes.Length)
                 throw new ArgumentException("Lengths of IP address and subnet mask do not match.");
 
-            var broadcastAddress = new byte[ipAdressBytes.Length];
-            for (var i = 0; i < broadcastAddress.Length; i++)
-                broadcastAddress[i] = (byte)(ipAdressBytes[i] & subnetMaskBytes[i]);
+            var networkAddress = new byte[ipAdressBytes.Length];
+            for (var i = 0; i < networkAddress.Length; i++)
+                networkAddress[i] = (byte)(ipAdressBytes[i] & subnetMaskBytes[i]);
 
-            return new IPAddress(broadcastAddress);
+            return new IPAddress(networkAddress);
         }
 
         /// <summary>

@@ -176,22 +176,22 @@ namespace BridaTec
                     oStatHolder.ReferenceCount -= 1;
                     // Elapsed ms. For example, a start tick of 1000 and a finish tick of 1250 give
                     // 250.
-                    ulong TickCount = StatServer.GetTickCount64() - parPerfHolder.TickCount;
+                    ulong elapsedTime = StatServer.GetTickCount64() - parPerfHolder.TickCount;
                     oStatHolder.Count += 1;
-                    oStatHolder.TotalTime += TickCount;
+                    oStatHolder.TotalTime += elapsedTime;
                     // Guard keeps AvgTime at 0 while every sample has been 0 ms.
                     if (oStatHolder.TotalTime > 0)
                         oStatHolder.AvgTime = oStatHolder.TotalTime / oStatHolder.Count;
                     else
                         oStatHolder.AvgTime = 0;
-                    if (oStatHolder.MaxTime < TickCount)
+                    if (oStatHolder.MaxTime < elapsedTime)
                     {
-                        oStatHolder.MaxTime = TickCount;
+                        oStatHolder.MaxTime = elapsedTime;
                         oStatHolder.MaxTimeOccured = DateTime.UtcNow;
                     }
-                    if (oStatHolder.MinTime > TickCount)
+                    if (oStatHolder.MinTime > elapsedTime)
                     {
-                        oStatHolder.MinTime = TickCount;
+                        oStatHolder.MinTime = elapsedTime;
                         oStatHolder.MinTimeOccured = DateTime.UtcNow;
                     }
                 }

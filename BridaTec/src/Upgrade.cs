@@ -86,13 +86,13 @@ namespace BridaTec
                     {
                         throw new InvalidDataException("Invalid installer file name: " + parDownloadVersionAnswer.FileName);
                     }
-                    using (Process process1 = new Process())
+                    using (Process process = new Process())
                     {
-                        process1.StartInfo.FileName = "msiexec";
-                        process1.StartInfo.WorkingDirectory = Path.GetDirectoryName(parDownloadVersionAnswer.InstallFile);
-                        process1.StartInfo.Arguments = "/i \"" + parDownloadVersionAnswer.FileName + "\"";
-                        process1.StartInfo.UseShellExecute = true;
-                        process1.Start();
+                        process.StartInfo.FileName = "msiexec";
+                        process.StartInfo.WorkingDirectory = Path.GetDirectoryName(parDownloadVersionAnswer.InstallFile);
+                        process.StartInfo.Arguments = "/i \"" + parDownloadVersionAnswer.FileName + "\"";
+                        process.StartInfo.UseShellExecute = true;
+                        process.Start();
                         System.Threading.Thread.Sleep(100);
                         Process.GetCurrentProcess().Kill();
                     }
@@ -114,7 +114,7 @@ namespace BridaTec
             return result;
         }
 
-        private DownloadVersionAnswer NewVersionAvailableForServer(string GatewayHostName)
+        private DownloadVersionAnswer NewVersionAvailableForServer(string parServerHostName)
         {
             DownloadVersionAnswer found = null;
 
@@ -124,7 +124,7 @@ namespace BridaTec
                 DownloadVersionRequest downloadVersionRequest = new DownloadVersionRequest();
                 downloadVersionRequest.Name = NameOfInstaller;
 
-                var httpWebRequest = (HttpWebRequest)WebRequest.Create(string.Format("https://{0}:{1}/Download/LatestVersion", GatewayHostName, port));
+                var httpWebRequest = (HttpWebRequest)WebRequest.Create(string.Format("https://{0}:{1}/Download/LatestVersion", parServerHostName, port));
                 httpWebRequest.ContentType = "application/json";
                 httpWebRequest.Method = "POST";
                 using (var streamWriter = new StreamWriter(httpWebRequest.GetRequestStream()))
@@ -155,7 +155,7 @@ namespace BridaTec
                                 {
                                     using (var webClient = new System.Net.WebClient())
                                     {
-                                        string address = string.Format("https://{0}:{1}/Content/DownloadFiles/{2}", GatewayHostName, port, downloadVersionAnswer.FileName);
+                                        string address = string.Format("https://{0}:{1}/Content/DownloadFiles/{2}", parServerHostName, port, downloadVersionAnswer.FileName);
                                         FormEvents.HandleMessage(EnumLogLevel.debug, "Start downloading: " + address);
                                         webClient.DownloadFile(address, downloadVersionAnswer.InstallFile);
                                         FormEvents.HandleMessage(EnumLogLevel.debug, "Finish downloading: " + address);
