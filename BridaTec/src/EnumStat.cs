@@ -34,9 +34,8 @@ namespace BridaTec
         SynchronizerServer_CheckAutomator,
         SynchronizerServer_CheckConfigFiles,
         /// <summary>
-        /// The day-metric codes run as one block. Through the first group, a member's number is its
-        /// line here minus 9: DayMetricServer_Setup is 16 and DayMetricServer_IsDayMetricActive is
-        /// 47.
+        /// The day-metric codes run as one block: DayMetricServer_Setup is 16 and
+        /// DayMetricServer_IsDayMetricActive is 47.
         /// </summary>
         DayMetricServer_Setup,
         DayMetricServer_Stop,

@@ -21,8 +21,7 @@ namespace BridaTec
         //Gets the Server addresses
         string GetBridaTecServer1();
         /// <summary>
-        /// Two server getters allow a fallback address; nothing here fixes which one is tried
-        /// first.
+        /// Two server getters allow a fallback address: Upgrade asks server 1 first, then server 2.
         /// </summary>
         string GetBridaTecServer2();
     }
