@@ -23,8 +23,7 @@ namespace BridaTec
         {
             // A null string makes GetBytes throw ArgumentNullException.
             var serializer = new DataContractJsonSerializer(typeof(TEntity));
-            var encoding = Encoding.UTF8;
-            using (var ms = new MemoryStream(encoding.GetBytes(entity)))
+            using (var ms = new MemoryStream(Encoding.UTF8.GetBytes(entity)))
             {
                 return serializer.ReadObject(ms) as TEntity;
             }
