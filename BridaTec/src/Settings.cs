@@ -104,11 +104,11 @@ namespace BridaTec
         /// </summary>
         private void AddSetting(string parLine)
         {
-            string[] strLines;
+            string[] strKeyValue;
             try
             {
-                strLines = parLine.Split(new char[] { ':' }, 2);
-                ListSettings.Add(strLines[0], strLines[1]);
+                strKeyValue = parLine.Split(new char[] { ':' }, 2);
+                ListSettings.Add(strKeyValue[0], strKeyValue[1]);
             }catch (Exception e) {FormEvents.HandleMessage($"Error in Setting.AddSetting(), error: {e.Message}");}
         }
 
