@@ -73,7 +73,7 @@ namespace BridaTec
                 // Only "true", in any case, turns the setting on; any other text turns it off, and
                 // a missing or empty value keeps the default value.
                 if (!string.IsNullOrEmpty(strValue))
-                    bValue = strValue.Equals("true", StringComparison.CurrentCultureIgnoreCase);
+                    bValue = strValue.Equals(Constants.SettingTrue, StringComparison.CurrentCultureIgnoreCase);
             }
             StatServer.Finish(oPerfHolder);
             return bValue;
