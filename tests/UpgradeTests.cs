@@ -80,9 +80,10 @@ namespace Libraries.Tests
         {
             AddInstaller("2.1.0.0");
 
-            CheckVersion(m => m.StartsWith("debug: Installed version"));
+            // Neither server offers a newer one, so both are asked.
+            CheckVersion(m => m.StartsWith("debug: Installed version") && formEvents.Messages.Count == 2);
 
-            Assert.Equal("debug: Installed version: 2.1.0.0, Latest available version: 2.1.0.0", Assert.Single(formEvents.Messages));
+            Assert.All(formEvents.Messages, m => Assert.Equal("debug: Installed version: 2.1.0.0, Latest available version: 2.1.0.0", m));
             Assert.False(Directory.Exists(InstallerFolder));
         }
 
@@ -93,9 +94,12 @@ namespace Libraries.Tests
             Directory.CreateDirectory(InstallerFolder);
             var installFile = Path.Combine(InstallerFolder, $"{installerName}_3.0.0.0.msi");
             File.WriteAllText(installFile, "a damaged download");
+            // The second server does not answer, so it downloads no fresh copy.
+            formEvents.Settings.SetSetting(Constants.SettingBridaTecServer2, "127.0.0.2");
 
-            CheckVersion(m => m.StartsWith("debug: CRC32 not the same"));
+            CheckVersion(m => m.StartsWith("error: Error during upgrade process"));
 
+            Assert.StartsWith("debug: CRC32 not the same", formEvents.Messages[0]);
             Assert.False(File.Exists(installFile));
         }
 
