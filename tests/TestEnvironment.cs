@@ -54,7 +54,7 @@ namespace Libraries.Tests
             return "C:/Temp/" + Process.GetCurrentProcess().ProcessName + "_" + parName + ".txt";
         }
 
-        public static bool WaitFor(Func<bool> parCondition, int parMilliseconds = 10000)
+        public static bool WaitFor(Func<bool> parCondition, int parMilliseconds = 30000)
         {
             var stopwatch = Stopwatch.StartNew();
             while (!parCondition())

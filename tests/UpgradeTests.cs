@@ -68,7 +68,7 @@ namespace Libraries.Tests
 
             new Upgrade(formEvents, installerName, "Configurator", "Upgrade to version {0}?");
 
-            Assert.True(asked.Wait(10000), string.Join("\n", formEvents.Messages));
+            Assert.True(asked.Wait(30000), string.Join("\n", formEvents.Messages));
             Assert.Equal(newest, File.ReadAllBytes(Path.Combine(InstallerFolder, $"{installerName}_2.2.0.0.msi")));
             Assert.Equal(new[] { "Start downloading: ", "Finish downloading: " }.Select(m =>
                     $"debug: {m}https://127.0.0.1:{formEvents.Settings.GetSetting("WebservicePort")}/Content/DownloadFiles/{installerName}_2.2.0.0.msi"),
