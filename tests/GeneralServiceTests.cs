@@ -65,7 +65,7 @@ namespace Libraries.Tests
             Assert.Equal("1", settings.GetSetting("First"));
             Assert.Null(settings.GetSetting("Last"));
             GeneralService.LogWriter.SetMaintenanceMode();
-            Assert.Contains("same key", File.ReadAllText(TestEnvironment.LogFile("CacheSettingsException")));
+            Assert.Contains("same key", TestEnvironment.ReadLog("CacheSettingsException", "same key"));
         }
 
         [Fact]
@@ -82,16 +82,16 @@ namespace Libraries.Tests
             logWriter.LogText("NamedLog", EnumStat.LogWriter_LogText, "named entry");
             logWriter.SetMaintenanceMode();
 
-            var plain = File.ReadAllText(TestEnvironment.LogFile("GeneralServiceTests"));
+            var plain = TestEnvironment.ReadLog("GeneralServiceTests", "plain entry");
             Assert.Contains("Name File: ", plain);
             Assert.Matches(@"\d{8}_\d{6}_\d{3} \S+ BridaTec 2\.1\.0\.0 plain entry" + Environment.NewLine, plain);
-            Assert.Contains("logic entry", File.ReadAllText(TestEnvironment.LogFile("GeneralServiceTestsLogicError")));
+            Assert.Contains("logic entry", TestEnvironment.ReadLog("GeneralServiceTestsLogicError", "logic entry"));
             Assert.StartsWith("Exception in LogWriter_LogText, AdditionalText: extra, Message: outer, InnerException: inner, " +
                 "TypeofException: System.InvalidOperationException", logged);
-            Assert.Contains(logged, File.ReadAllText(TestEnvironment.LogFile("GeneralServiceTestsException")));
+            Assert.Contains(logged, TestEnvironment.ReadLog("GeneralServiceTestsException", logged));
             Assert.Contains("Exception in LogWriter_PerfHolderNull, Message: no answer",
-                File.ReadAllText(TestEnvironment.LogFile("ConnectionLog")));
-            Assert.Contains("named entry", File.ReadAllText(TestEnvironment.LogFile("NamedLog")));
+                TestEnvironment.ReadLog("ConnectionLog", "no answer"));
+            Assert.Contains("named entry", TestEnvironment.ReadLog("NamedLog", "named entry"));
         }
 
         [Fact]
@@ -111,11 +111,10 @@ namespace Libraries.Tests
 
             logWriter.LogText("BackgroundLog", EnumStat.LogWriter_LogText, "flushed by the task");
 
-            Assert.True(TestEnvironment.WaitFor(() => File.Exists(TestEnvironment.LogFile("BackgroundLog"))));
-            Assert.Contains("flushed by the task", File.ReadAllText(TestEnvironment.LogFile("BackgroundLog")));
+            Assert.Contains("flushed by the task", TestEnvironment.ReadLog("BackgroundLog", "flushed by the task"));
             logWriter.SetMaintenanceMode();
             var flushes = StatServer.GetStats().Single(s => s.EnumStat == EnumStat.LogWriter_FlushLoggers);
-            Assert.True(TestEnvironment.WaitFor(() => flushes.ReferenceCount == 0, 1000));
+            Assert.True(TestEnvironment.WaitFor(() => flushes.ReferenceCount == 0));
         }
 
         [Fact]

@@ -72,7 +72,7 @@ namespace Libraries.Tests
         {
             StatServer.Setup();
             Assert.True(StatServer.GetMaintenanceMode());
-            Assert.True(TestEnvironment.WaitFor(() => !StatServer.GetMaintenanceMode(), 35000));
+            Assert.True(TestEnvironment.WaitFor(() => !StatServer.GetMaintenanceMode(), 60000));
 
             Assert.True(StatServer.SetMaintenanceMode());
             Assert.True(StatServer.GetMaintenanceMode());

@@ -54,6 +54,22 @@ namespace Libraries.Tests
             return "C:/Temp/" + Process.GetCurrentProcess().ProcessName + "_" + parName + ".txt";
         }
 
+        /// <summary>
+        /// The log file for a name, once it holds parText: a flush on another thread may have
+        /// taken the text and still be writing it.
+        /// </summary>
+        public static string ReadLog(string parName, string parText)
+        {
+            var text = "";
+            WaitFor(() =>
+            {
+                try { text = File.ReadAllText(LogFile(parName)); }
+                catch (IOException) { }
+                return text.Contains(parText);
+            });
+            return text;
+        }
+
         public static bool WaitFor(Func<bool> parCondition, int parMilliseconds = 30000)
         {
             var stopwatch = Stopwatch.StartNew();
