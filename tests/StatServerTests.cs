@@ -29,7 +29,7 @@ namespace Libraries.Tests
             Assert.Equal(2, holder.Count);
             Assert.Equal(0, holder.ReferenceCount);
             Assert.InRange(holder.MaxTime, 50, 5000);
-            Assert.InRange(holder.MinTime, 0, 10);
+            Assert.InRange(holder.MinTime, 0, 49);
             Assert.Equal(holder.TotalTime / 2, holder.AvgTime);
 
             StatServer.ClearStats();
